@@ -727,12 +727,12 @@ namespace ASTM_AAMA_Wrapper
 			Unit CurrUnit = (Unit)this.UOM.SelectedItem;
 			double min = ConnectionTolMin;
 			double max = ConnectionTolMax;
-			// Limits are defined in ReferenceUnits. In any other unit they are scaled by the
-			// current coefficient: 5.0 with a coefficient of 0.1 allows up to 0.5.
+			// Limits are defined in ReferenceUnits (unit index 7). In any other unit they are scaled
+			// from index 7 to the selected unit: 5.0 mm in centimetres allows up to 0.5.
 			if (CurrUnit.Abbreviation != ReferenceUnits)
 			{
-				min *= CurrentCoeficient;
-				max *= CurrentCoeficient;
+				min *= ConversionMatrix[7, this.UOM.SelectedIndex];
+				max *= ConversionMatrix[7, this.UOM.SelectedIndex];
 
 			}
 			FormValidator.ValidateFormRealNumberInput(ConnectionTolerance, CharacterSizeMask, min, max, errorProviderASTM, e);
@@ -746,8 +746,8 @@ namespace ASTM_AAMA_Wrapper
 			// Same scaling as the connection tolerance, with limits of 0 to 2 in ReferenceUnits.
 			if (CurrUnit.Abbreviation != ReferenceUnits)
 			{
-				min *= CurrentCoeficient;
-				max *= CurrentCoeficient;
+				min *= ConversionMatrix[7, this.UOM.SelectedIndex];
+				max *= ConversionMatrix[7, this.UOM.SelectedIndex];
 
 			}
 			FormValidator.ValidateFormRealNumberInput(NotchTolerance, CharacterSizeMask, min, max, errorProviderASTM, e);
@@ -763,8 +763,7 @@ namespace ASTM_AAMA_Wrapper
 		private void UOM_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			Unit CurrUnit = (Unit)this.UOM.SelectedItem;
-			// The coefficient is recomputed on every change, even when no conversion happens,
-			// because the tolerance validators read it.
+			// The coefficient from the previously selected unit to the new one.
 			CurrentCoeficient = ConversionMatrix[OriginalSelectedIndex, this.UOM.SelectedIndex];
 			if ((LoadingUOMComboCounter > 0) && (this.UOM.SelectedIndex > -1))
 			{

@@ -49,6 +49,8 @@ namespace Talnonex.Options
 					{
 						table.Rows.Add(Convert.ToString(item), Stored(RowName(combo, table.Rows.Count)));
 					}
+					combo.DisplayMember = ItemColumn;
+					combo.ValueMember = ValueColumn;
 					Tables[combo] = table;
 				}
 				else
@@ -97,7 +99,7 @@ namespace Talnonex.Options
 
 		/// <summary>
 		/// Combo boxes first, since a unit change rescales the text boxes; the tables are bound
-		/// last, so that what shows a row's value shows the row that the list shows.
+		/// last and their first row chosen anew, so that what shows a row's value shows that row.
 		/// </summary>
 		private void PutValues(Func<Control, string> valueOf)
 		{
@@ -123,10 +125,9 @@ namespace Talnonex.Options
 			}
 			foreach (KeyValuePair<ComboBox, DataTable> pair in Tables)
 			{
-				pair.Key.DataSource = null;
-				pair.Key.DisplayMember = ItemColumn;
-				pair.Key.ValueMember = ValueColumn;
 				pair.Key.DataSource = pair.Value;
+				pair.Key.SelectedIndex = -1;
+				pair.Key.SelectedIndex = 0;
 			}
 		}
 
