@@ -70,6 +70,15 @@ public class OptionsPageTests : IDisposable
 		((Button)host.AcceptButton).PerformClick();
 	}
 
+	/// <summary>Export shows the rule table name, its lookup button and label, and hides OverwriteRule; import the reverse.</summary>
+	private void AssertRuleTableNameShown(bool shown)
+	{
+		Assert.Equal(!shown, Find<CheckBox>("OverwriteRule").Visible);
+		Assert.Equal(shown, Find<TextBox>("DefaultRuleTableName").Visible);
+		Assert.Equal(shown, Find<Button>("btnLookupRuleTable").Visible);
+		Assert.Equal(shown, Find<Label>("label8").Visible);
+	}
+
 	[Fact]
 	public void ImportPageOpensWithDefaultsAndHidesTheRuleTableName()
 	{
@@ -78,10 +87,7 @@ public class OptionsPageTests : IDisposable
 		Assert.Equal("Use Standard Unit in File", Find<ComboBox>("UOM").Text);
 		Assert.Equal("0.5000", Find<TextBox>("ConnectionTolerance").Text);
 		Assert.Equal("mm", Find<Label>("labelConnectionTolerance").Text);
-		Assert.True(Find<CheckBox>("OverwriteRule").Visible);
-		Assert.False(Find<TextBox>("DefaultRuleTableName").Visible);
-		Assert.False(Find<Button>("btnLookupRuleTable").Visible);
-		Assert.False(Find<Label>("label8").Visible);
+		AssertRuleTableNameShown(false);
 	}
 
 	[Fact]
@@ -94,10 +100,7 @@ public class OptionsPageTests : IDisposable
 		Assert.Equal("0.0394", Find<TextBox>("NotchTolerance").Text);
 		Assert.Equal("in", Find<Label>("labelNotchTolerance").Text);
 		Assert.Equal("RULES", Find<TextBox>("DefaultRuleTableName").Text);
-		Assert.False(Find<CheckBox>("OverwriteRule").Visible);
-		Assert.True(Find<TextBox>("DefaultRuleTableName").Visible);
-		Assert.True(Find<Button>("btnLookupRuleTable").Visible);
-		Assert.True(Find<Label>("label8").Visible);
+		AssertRuleTableNameShown(true);
 	}
 
 	[Fact]
