@@ -1,4 +1,4 @@
-// One test a job of ../shared/jobs.md, each through the page as the example host shows it.
+// Tests of the options page, each through the page as the example host shows it.
 using System;
 using System.ComponentModel;
 using System.IO;
